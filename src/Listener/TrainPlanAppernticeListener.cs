@@ -1,13 +1,10 @@
 using TortaVia.Init;
 using TortaVia.NetTrmp.Audit.Model;
-using TortaVia.NetTrmp.Environment;
-using TortaVia.NetTrmp.Environment.Listener;
 using TortaVia.MessageQueue;
 using TortaVia.NetTrmp.TrainPlan.Model.Apprentice;
 using System;
 using System.Collections.Generic;
 using TortaVia.NetTrmp.Common.BLL;
-using TortaVia.Utility.Json;
 using Newtonsoft.Json;
 using TortaVia.NetTrmp.Notification.BLL.Warning;
 using TortaVia.NetTrmp.Notification.Model.Warning;

@@ -3,7 +3,6 @@ using System.Data;
 using System.Linq;
 using TortaVia.Init;
 using TortaVia.MessageQueue;
-using TortaVia.NetTrmp.Model;
 using TortaVia.NetTrmp.Common.BLL;
 using TortaVia.NetTrmp.Notification.Model;
 using TortaVia.NetTrmp.Notification.Model.Warning;
@@ -69,18 +68,18 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning.Listener
             // MoudleCode must parse as an int; a non-numeric code throws here before any warning
             // is saved.
             var title = $"{Company.GetCompanyNameByID(modelPMInfo.CompanyID)} 【{modelPMInfo.YearInfo}年{modelPMInfo.MonthInfo}月度计划[{TrainPlan.BLL.Utility.FormatMoudleType_ToCompanyTypeName((TrainPlan.Model.Enums.MoudleId)int.Parse(modelPMInfo.MoudleCode))}{modelPMInfo.LevelPlan}级]】需要您汇总！";
-            Utility.SaveWarnInfo(key: modelPMInfo.PlanMonthID,
-                type: WarningTypeEnum.月度计划汇总,
-                title: "月度计划汇总",
-                content: title,
-                extendData: JsonConvert.SerializeObject(new { KeyValue = modelPMInfo.PlanMonthID }),
-                data1: 0,
-                data2: 0,
-                userIDs: userIDs,
-                validDate: DateTime.Now,
-                postdate: default(DateTime?),
-                deldate: default(DateTime?),
-                creator: modelPMInfo.Creator
+            Utility.SaveWarnInfo(proj_id: modelPMInfo.PlanMonthID,
+                warn_type_code: WarningTypeEnum.月度计划汇总,
+                sMessageTitle: "月度计划汇总",
+                sMessageContent: title,
+                sPageUrl: JsonConvert.SerializeObject(new { KeyValue = modelPMInfo.PlanMonthID }),
+                handle_status: 0,
+                recieve_type: 0,
+                sUseridListOrCompanyidList: userIDs,
+                start_time: DateTime.Now,
+                end_time: default(DateTime?),
+                warn_endtime: default(DateTime?),
+                sCreator: modelPMInfo.Creator
             );
 			return true;
 		}
@@ -135,18 +134,18 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning.Listener
                 userIDs[i] = dt.Rows[i]["Username"].ToString();
             
 
-            Utility.SaveWarnInfo(key:modelPY.PlanYearId,
-                type:WarningTypeEnum.月度计划汇总,
-                title:"年度计划汇总",
-                content: $"{Company.GetCompanyNameByID(modelPY.CompanyID)} 【{modelPY.YearInfo}年度计划[{ TrainPlan.BLL.Utility.FormatMoudleType_ToCompanyTypeName((TrainPlan.Model.Enums.MoudleId)int.Parse(modelPY.MoudleCode))}{modelPY.LevelPlan}级]】需要您汇总！",
-                extendData: JsonConvert.SerializeObject(new { KeyValue = modelPY.PlanYearId }),
-                data1: 0,
-                data2: 0,
-                userIDs: userIDs,
-                validDate:DateTime.Now,
-                postdate: default(DateTime?),
-                deldate: default(DateTime?),
-                creator: modelPY.Creator
+            Utility.SaveWarnInfo(proj_id:modelPY.PlanYearId,
+                warn_type_code:WarningTypeEnum.月度计划汇总,
+                sMessageTitle:"年度计划汇总",
+                sMessageContent: $"{Company.GetCompanyNameByID(modelPY.CompanyID)} 【{modelPY.YearInfo}年度计划[{ TrainPlan.BLL.Utility.FormatMoudleType_ToCompanyTypeName((TrainPlan.Model.Enums.MoudleId)int.Parse(modelPY.MoudleCode))}{modelPY.LevelPlan}级]】需要您汇总！",
+                sPageUrl: JsonConvert.SerializeObject(new { KeyValue = modelPY.PlanYearId }),
+                handle_status: 0,
+                recieve_type: 0,
+                sUseridListOrCompanyidList: userIDs,
+                start_time:DateTime.Now,
+                end_time: default(DateTime?),
+                warn_endtime: default(DateTime?),
+                sCreator: modelPY.Creator
             );
 			return true;
 		}
@@ -207,31 +206,31 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning.Listener
                 // is passed twice.
                 var pNames = msgs.Select(e => e.Username).ToArray();
 
-                Utility.SaveWarnInfo(key: trainout_model.TrainOutId,
-                    type: WarningTypeEnum.外出培训开始,
-                    title: "参加外出培训",
-                    content:$"外出培训【{trainout_model.ProjName}】于{trainout_model.BeginTime:yyyy-MM-dd}开始，请务必准时参加！",
-                    extendData: JsonConvert.SerializeObject(new { KeyValue = trainout_model.TrainOutId }),
-                    data1: 0,
-                    data2: 0,
-                    userIDs: pNames,
-                    validDate: DateTime.Now,
-                    postdate: trainout_model.EndTime,
-                    deldate: trainout_model.EndTime,
-                    creator: trainout_model.Creator
+                Utility.SaveWarnInfo(proj_id: trainout_model.TrainOutId,
+                    warn_type_code: WarningTypeEnum.外出培训开始,
+                    sMessageTitle: "参加外出培训",
+                    sMessageContent:$"外出培训【{trainout_model.ProjName}】于{trainout_model.BeginTime:yyyy-MM-dd}开始，请务必准时参加！",
+                    sPageUrl: JsonConvert.SerializeObject(new { KeyValue = trainout_model.TrainOutId }),
+                    handle_status: 0,
+                    recieve_type: 0,
+                    sUseridListOrCompanyidList: pNames,
+                    start_time: DateTime.Now,
+                    end_time: trainout_model.EndTime,
+                    warn_endtime: trainout_model.EndTime,
+                    sCreator: trainout_model.Creator
                 );
-                Utility.SaveWarnInfo(key: trainout_model.TrainOutId,
-                    type: WarningTypeEnum.外出培训结束,
-                    title: "外出培训结业报告",
-                    content: $"外出培训【{trainout_model.ProjName}】将于{trainout_model.EndTime:yyyy-MM-dd}结束，请及时填写结业报告！",
-                    extendData: JsonConvert.SerializeObject(new { KeyValue = trainout_model.TrainOutId }),
-                    data1: 0,
-                    data2: 0,
-                    userIDs: pNames,
-                    validDate: DateTime.Now,
-                    postdate: trainout_model.EndTime.AddDays(14),
-                    deldate: trainout_model.EndTime.AddDays(14),
-                    creator: trainout_model.Creator
+                Utility.SaveWarnInfo(proj_id: trainout_model.TrainOutId,
+                    warn_type_code: WarningTypeEnum.外出培训结束,
+                    sMessageTitle: "外出培训结业报告",
+                    sMessageContent: $"外出培训【{trainout_model.ProjName}】将于{trainout_model.EndTime:yyyy-MM-dd}结束，请及时填写结业报告！",
+                    sPageUrl: JsonConvert.SerializeObject(new { KeyValue = trainout_model.TrainOutId }),
+                    handle_status: 0,
+                    recieve_type: 0,
+                    sUseridListOrCompanyidList: pNames,
+                    start_time: DateTime.Now,
+                    end_time: trainout_model.EndTime.AddDays(14),
+                    warn_endtime: trainout_model.EndTime.AddDays(14),
+                    sCreator: trainout_model.Creator
                 );
             }
 			return true;
