@@ -52,13 +52,14 @@ namespace TortaVia.MessageQueue
 
         /// <summary>
         /// Hands the message to every customer of its type whose RouteKey matches routeKey ('*' stands
-        /// for one dot-separated segment, no RouteKey takes every key); true when every one of them
-        /// acknowledged it.
+        /// for one dot-separated segment, no RouteKey takes every key); true when a customer took it
+        /// and every one that took it acknowledged it.
         /// </summary>
         public bool Publish<T>(string messageTypeId, string routeKey, T message)
         {
-            var acknowledged = true;
-            foreach (var customer in customers.Where(c => c.MessageTypeId == messageTypeId && Matches(c.RouteKey, routeKey)).ToList())
+            var takers = customers.Where(c => c.MessageTypeId == messageTypeId && Matches(c.RouteKey, routeKey)).ToList();
+            var acknowledged = takers.Count > 0;
+            foreach (var customer in takers)
                 acknowledged &= customer.Handler(routeKey, message);
             return acknowledged;
         }
