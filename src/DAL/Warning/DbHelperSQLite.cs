@@ -75,9 +75,9 @@ namespace TortaVia.NetTrmp.Notification.DAL.Warning
 
     /// <summary>
     /// One table of the notice database, read and written through the model whose properties are
-    /// named as its columns without the underscores.
+    /// named as its columns without the underscores; the DAL classes derive from it.
     /// </summary>
-    public sealed class SqliteTable<TModel> where TModel : class
+    public abstract class SqliteTable<TModel> where TModel : class
     {
         private readonly string name;
 
@@ -88,7 +88,7 @@ namespace TortaVia.NetTrmp.Notification.DAL.Warning
 
         private readonly PropertyInfo[] properties;
 
-        public SqliteTable(string name, params string[] columns)
+        protected SqliteTable(string name, params string[] columns)
         {
             this.name = name;
             this.columns = columns;
@@ -116,9 +116,17 @@ namespace TortaVia.NetTrmp.Notification.DAL.Warning
         }
 
         /// <summary>
+        /// Deletes the row with the key.
+        /// </summary>
+        public bool Delete(Guid key)
+        {
+            return DeleteWhere(key);
+        }
+
+        /// <summary>
         /// Deletes the rows equal to every filter that is not null (the filters in column order).
         /// </summary>
-        public bool Delete(params object[] filters)
+        protected bool DeleteWhere(params object[] filters)
         {
             return DbHelperSQLite.Run($"DELETE FROM {name}{Where(filters)}", filters, command => command.ExecuteNonQuery()) > 0;
         }
@@ -127,7 +135,7 @@ namespace TortaVia.NetTrmp.Notification.DAL.Warning
         /// The rows equal to every filter that is not null (the filters in column order), one page of
         /// them when pageInfo is given.
         /// </summary>
-        public List<T> Search<T>(PageInfo pageInfo, params object[] filters) where T : TModel, new()
+        protected List<T> SearchWhere<T>(PageInfo pageInfo, params object[] filters) where T : TModel, new()
         {
             var values = filters.ToList();
             var sql = $"SELECT {string.Join(", ", columns)} FROM {name}{Where(filters)} ORDER BY rowid";

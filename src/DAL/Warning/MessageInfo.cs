@@ -9,11 +9,13 @@ namespace TortaVia.NetTrmp.Notification.DAL.Warning
     /// <summary>
     ///消息详细信息
     /// </summary>
-    public class MessageInfo : IMessageInfo
+    public class MessageInfo : SqliteTable<Model.Warning.MessageInfo>, IMessageInfo
     {
-        private static readonly SqliteTable<Model.Warning.MessageInfo> table = new SqliteTable<Model.Warning.MessageInfo>("MessageInfo",
-            "Message_ID", "Proj_ID", "Type_ID", "Message_Title", "Message_Content", "Url", "Handle_Status", "Recipient_Type",
-            "Start_Time", "End_Time", "Finish_Time", "Creator", "Add_Time", "Handle_Time", "Cancel_Time");
+        public MessageInfo()
+            : base("MessageInfo", "Message_ID", "Proj_ID", "Type_ID", "Message_Title", "Message_Content", "Url", "Handle_Status", "Recipient_Type",
+                "Start_Time", "End_Time", "Finish_Time", "Creator", "Add_Time", "Handle_Time", "Cancel_Time")
+        {
+        }
 
         /// <summary>
         /// A notice m that is open (HandleStart) and reaches the user @p0: a person notice through
@@ -25,27 +27,12 @@ namespace TortaVia.NetTrmp.Notification.DAL.Warning
             OR (m.Recipient_Type = 1 AND EXISTS (SELECT 1 FROM RecipientCompany c WHERE c.Message_ID = m.Message_ID AND c.CompanyID = @p1)
                 AND NOT EXISTS (SELECT 1 FROM MyselfDeleteInfo d WHERE d.Message_ID = m.Message_ID AND d.UserID = @p0)))";
 
-        public bool Add(Model.Warning.MessageInfo model)
-        {
-            return table.Add(model);
-        }
-
-        public bool Update(Model.Warning.MessageInfo model)
-        {
-            return table.Update(model);
-        }
-
-        public bool Delete(Guid Message_ID)
-        {
-            return table.Delete(Message_ID);
-        }
-
         public List<T> Search<T>(Guid? Message_ID, Guid? Proj_ID, Guid? Type_ID, string Message_Title, string Message_Content,
             string Url, int? Handle_Status, int? Recipient_Type, DateTime? Start_Time, DateTime? End_Time,
             DateTime? Finish_Time, string Creator, DateTime? Add_Time, DateTime? Handle_Time, DateTime? Cancel_Time,
             PageInfo pageInfo) where T : Model.Warning.MessageInfo, new()
         {
-            return table.Search<T>(pageInfo, Message_ID, Proj_ID, Type_ID, Message_Title, Message_Content, Url, Handle_Status,
+            return SearchWhere<T>(pageInfo, Message_ID, Proj_ID, Type_ID, Message_Title, Message_Content, Url, Handle_Status,
                 Recipient_Type, Start_Time, End_Time, Finish_Time, Creator, Add_Time, Handle_Time, Cancel_Time);
         }
 

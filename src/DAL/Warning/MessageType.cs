@@ -8,32 +8,19 @@ namespace TortaVia.NetTrmp.Notification.DAL.Warning
     /// <summary>
     ///预警类别
     /// </summary>
-    public class MessageType : IMessageType
+    public class MessageType : SqliteTable<Model.Warning.MessageType>, IMessageType
     {
-        private static readonly SqliteTable<Model.Warning.MessageType> table = new SqliteTable<Model.Warning.MessageType>("MessageType",
-            "Type_ID", "Type_Code", "Type_Name", "Show_Name", "Url", "PostBack_Status", "Show_Type", "Add_Time", "Update_Time",
-            "Del_Sign", "Creator");
-
-        public bool Add(Model.Warning.MessageType model)
+        public MessageType()
+            : base("MessageType", "Type_ID", "Type_Code", "Type_Name", "Show_Name", "Url", "PostBack_Status", "Show_Type", "Add_Time", "Update_Time",
+                "Del_Sign", "Creator")
         {
-            return table.Add(model);
-        }
-
-        public bool Update(Model.Warning.MessageType model)
-        {
-            return table.Update(model);
-        }
-
-        public bool Delete(Guid Type_ID)
-        {
-            return table.Delete(Type_ID);
         }
 
         public List<T> Search<T>(Guid? Type_ID, int? Type_Code, string Type_Name, string Show_Name, string Url,
             int? PostBack_Status, int? Show_Type, DateTime? Add_Time, DateTime? Update_Time, int? Del_Sign,
             string Creator, PageInfo pageInfo) where T : Model.Warning.MessageType, new()
         {
-            return table.Search<T>(pageInfo, Type_ID, Type_Code, Type_Name, Show_Name, Url, PostBack_Status, Show_Type, Add_Time,
+            return SearchWhere<T>(pageInfo, Type_ID, Type_Code, Type_Name, Show_Name, Url, PostBack_Status, Show_Type, Add_Time,
                 Update_Time, Del_Sign, Creator);
         }
     }

@@ -8,30 +8,17 @@ namespace TortaVia.NetTrmp.Notification.DAL.Warning
     /// <summary>
     ///个人设置
     /// </summary>
-    public class PersonalAttention : IPersonalAttention
+    public class PersonalAttention : SqliteTable<Model.Warning.PersonalAttention>, IPersonalAttention
     {
-        private static readonly SqliteTable<Model.Warning.PersonalAttention> table = new SqliteTable<Model.Warning.PersonalAttention>("PersonalAttention",
-            "PersonalAttentionId", "Type_ID", "UserID", "IsAttention", "Add_Time");
-
-        public bool Add(Model.Warning.PersonalAttention model)
+        public PersonalAttention()
+            : base("PersonalAttention", "PersonalAttentionId", "Type_ID", "UserID", "IsAttention", "Add_Time")
         {
-            return table.Add(model);
-        }
-
-        public bool Update(Model.Warning.PersonalAttention model)
-        {
-            return table.Update(model);
-        }
-
-        public bool Delete(Guid PersonalAttentionId)
-        {
-            return table.Delete(PersonalAttentionId);
         }
 
         public List<T> Search<T>(Guid? PersonalAttentionId, Guid? Type_ID, string UserID, int? IsAttention,
             DateTime? Add_Time, PageInfo pageInfo) where T : Model.Warning.PersonalAttention, new()
         {
-            return table.Search<T>(pageInfo, PersonalAttentionId, Type_ID, UserID, IsAttention, Add_Time);
+            return SearchWhere<T>(pageInfo, PersonalAttentionId, Type_ID, UserID, IsAttention, Add_Time);
         }
     }
 }
