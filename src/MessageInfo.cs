@@ -39,11 +39,11 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
         /// </summary>
         public static bool Update(TortaVia.NetTrmp.Notification.Model.Warning.MessageInfo model)
         {
-            // The cache entry is cleared before the write, so a read between the two steps can
-            // cache the old row again; keep the removal even if the write fails, since the next
-            // read reloads it.
+            // The cache entry is cleared after the write, so a read during the write cannot
+            // cache the old row again.
+            var result = dal.Update(model);
             DeleteCache(model.MessageId);
-            return dal.Update(model);
+            return result;
         }
 
         /// <summary>
@@ -51,10 +51,11 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
         /// </summary>
         public static bool Delete(Guid Message_ID)
         {
-            // Clears the cache entry first, then deletes the row; the key must match the one built
-            // in GetModelByCache.
+            // Deletes the row, then clears the cache entry; the key must match the one built in
+            // GetModelByCache.
+            var result = dal.Delete(Message_ID);
             DeleteCache(Message_ID);
-            return dal.Delete(Message_ID);
+            return result;
         }
 
         #endregion

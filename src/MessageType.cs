@@ -40,10 +40,11 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
         /// </summary>
         public static bool Update(TortaVia.NetTrmp.Notification.Model.Warning.MessageType model)
         {
-            // Removes the cached model before the write; a failed update still leaves the cache
-            // empty, so the next read goes to the database.
+            // Removes the cached model after the write, so a read during the write cannot cache
+            // the old row again.
+            var result = dal.Update(model);
             DeleteCache(model.TypeId);
-            return dal.Update(model);
+            return result;
         }
 
         /// <summary>
@@ -51,8 +52,9 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
         /// </summary>
         public static bool Delete(Guid Type_ID)
         {
+            var result = dal.Delete(Type_ID);
             DeleteCache(Type_ID);
-            return dal.Delete(Type_ID);
+            return result;
         }
 
         #endregion

@@ -38,8 +38,9 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
         /// </summary>
         public static bool Update(TortaVia.NetTrmp.Notification.Model.Warning.MyselfDeleteInfo model)
         {
+            var result = dal.Update(model);
             DeleteCache(model.DeleteId);
-            return dal.Update(model);
+            return result;
         }
 
         /// <summary>
@@ -47,8 +48,9 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
         /// </summary>
         public static bool Delete(Guid DeleteId)
         {
+            var result = dal.Delete(DeleteId);
             DeleteCache(DeleteId);
-            return dal.Delete(DeleteId);
+            return result;
         }
 
         #endregion
@@ -81,9 +83,10 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
         public static TortaVia.NetTrmp.Notification.Model.Warning.MyselfDeleteInfo GetModelByCache(Guid DeleteId, string UserID = null)
         {
             var sCacheKey = "Myself_DeleteinfoModel-" + DeleteId;
-            // The key holds only DeleteId, so the first caller's UserID decides what is cached,
-            // and later callers with another UserID get that same entry.
-            return NetTrmpEnvironment.InProcessCache.GetOrAddCache(sCacheKey, key => GetModel(DeleteId, UserID));
+            // The key holds only DeleteId, so the model is cached without the UserID filter and
+            // each caller's UserID is applied to it here.
+            var model = NetTrmpEnvironment.InProcessCache.GetOrAddCache(sCacheKey, key => GetModel(DeleteId));
+            return UserID == null || model?.UserId == UserID ? model : null;
         }
 
         #endregion
@@ -126,9 +129,12 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
 
         public static bool DeleteByMessageID(Guid messageId)
         {
-            // Removes every deletion record for the message, across all users, without clearing
-            // any cached entries.
-            return dal.DeleteByMessageID(messageId);
+            // Removes every deletion record for the message, across all users, and their cached
+            // models.
+            var rows = Search<TortaVia.NetTrmp.Notification.Model.Warning.MyselfDeleteInfo>(Message_ID: messageId);
+            var result = dal.DeleteByMessageID(messageId);
+            rows.ForEach(row => DeleteCache(row.DeleteId));
+            return result;
         }
     }
 }

@@ -38,10 +38,11 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
         /// </summary>
         public static bool Update(TortaVia.NetTrmp.Notification.Model.Warning.PersonalAttention model)
         {
-            // Clears the cached model before the write, so the next read reloads it even if the
-            // update fails.
+            // Clears the cached model after the write, so a read during the write cannot cache
+            // the old row again.
+            var result = dal.Update(model);
             DeleteCache(model.PersonalAttentionId);
-            return dal.Update(model);
+            return result;
         }
 
         /// <summary>
@@ -49,9 +50,10 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
         /// </summary>
         public static bool Delete(Guid PersonalAttentionId)
         {
-            // The cache entry is removed first, then the row is deleted by its key.
+            // The row is deleted by its key, then the cache entry is removed.
+            var result = dal.Delete(PersonalAttentionId);
             DeleteCache(PersonalAttentionId);
-            return dal.Delete(PersonalAttentionId);
+            return result;
         }
 
         #endregion
@@ -84,9 +86,10 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
         public static TortaVia.NetTrmp.Notification.Model.Warning.PersonalAttention GetModelByCache(Guid PersonalAttentionId, Guid? Type_ID = null, string UserID = null)
         {
             var sCacheKey = "PersonalAttentionModel-" + PersonalAttentionId;
-            // The extra filters are not part of the key, so the first caller's Type_ID and UserID
-            // decide what is cached under this Id.
-            return NetTrmpEnvironment.InProcessCache.GetOrAddCache(sCacheKey, key => GetModel(PersonalAttentionId, Type_ID, UserID));
+            // The extra filters are not part of the key, so the model is cached without them and
+            // each caller's Type_ID and UserID are applied to it here.
+            var model = NetTrmpEnvironment.InProcessCache.GetOrAddCache(sCacheKey, key => GetModel(PersonalAttentionId));
+            return (Type_ID == null || model?.TypeId == Type_ID) && (UserID == null || model?.UserId == UserID) ? model : null;
         }
 
         #endregion

@@ -39,10 +39,11 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
         /// </summary>
         public static bool Update(TortaVia.NetTrmp.Notification.Model.Warning.RecipientCompany model)
         {
-            // The cached model is removed before the write; a read between the two steps can put
+            // The cached model is removed after the write, so a read during the write cannot put
             // the old row back in the cache.
+            var result = dal.Update(model);
             DeleteCache(model.RecipientCompanyId);
-            return dal.Update(model);
+            return result;
         }
 
         /// <summary>
@@ -50,9 +51,10 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
         /// </summary>
         public static bool Delete(Guid RecipientCompanyId)
         {
+            // The cache is cleared after the row is deleted; the key must match GetModelByCache.
+            var result = dal.Delete(RecipientCompanyId);
             DeleteCache(RecipientCompanyId);
-            // The cache is cleared before the row is deleted; the key must match GetModelByCache.
-            return dal.Delete(RecipientCompanyId);
+            return result;
         }
 
         #endregion
@@ -111,9 +113,11 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
         /// <param name="gMessageID">消息主键</param>
         public static bool DeleteByMessage(Guid gMessageID)
         {
-            // Deletes every company row for the message without removing any of their cached
-            // models, so GetModelByCache can still return them.
-            return dal.DeleteByMessage(gMessageID);
+            // Deletes every company row for the message, then removes their cached models.
+            var rows = Search<TortaVia.NetTrmp.Notification.Model.Warning.RecipientCompany>(Message_ID: gMessageID);
+            var result = dal.DeleteByMessage(gMessageID);
+            rows.ForEach(row => DeleteCache(row.RecipientCompanyId));
+            return result;
         }
     }
 }

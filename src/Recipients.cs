@@ -38,9 +38,10 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
         /// </summary>
         public static bool Update(TortaVia.NetTrmp.Notification.Model.Warning.Recipients model)
         {
-            // Clears the cache entry before writing, so the next read reloads the row.
+            // Clears the cache entry after writing, so the next read reloads the row.
+            var result = dal.Update(model);
             DeleteCache(model.RecipientsId);
-            return dal.Update(model);
+            return result;
         }
 
         /// <summary>
@@ -48,9 +49,10 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
         /// </summary>
         public static bool Delete(Guid RecipientsId)
         {
+            // The cache entry is removed after the row is deleted.
+            var result = dal.Delete(RecipientsId);
             DeleteCache(RecipientsId);
-            // The cache entry is removed before the row is deleted.
-            return dal.Delete(RecipientsId);
+            return result;
         }
 
         #endregion
@@ -83,9 +85,10 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
         public static TortaVia.NetTrmp.Notification.Model.Warning.Recipients GetModelByCache(Guid RecipientsId, string UserID = null)
         {
             var sCacheKey = "RecipientsModel-" + RecipientsId;
-            // UserID is not part of the key, so whatever the first load used for UserID is what
-            // every later caller gets for this Id.
-            return NetTrmpEnvironment.InProcessCache.GetOrAddCache(sCacheKey, key => GetModel(RecipientsId, UserID));
+            // UserID is not part of the key, so the model is cached without it and each caller's
+            // UserID is applied to it here.
+            var model = NetTrmpEnvironment.InProcessCache.GetOrAddCache(sCacheKey, key => GetModel(RecipientsId));
+            return UserID == null || model?.UserId == UserID ? model : null;
         }
 
         #endregion
@@ -104,12 +107,15 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
         }
 
         /// <summary>
-        /// Passes a null user, which the DAL call receives as the user filter; cached recipient
-        /// models are not cleared.
+        /// Passes a null user, which the DAL call receives as the user filter, and clears the
+        /// deleted rows' cached models.
         /// </summary>
         public static bool DeleteByMessageID(Guid gMessageID)
         {
-            return dal.DeleteByMessageID(gMessageID, null);
+            var rows = Search<TortaVia.NetTrmp.Notification.Model.Warning.Recipients>(Message_ID: gMessageID);
+            var result = dal.DeleteByMessageID(gMessageID, null);
+            rows.ForEach(row => DeleteCache(row.RecipientsId));
+            return result;
         }
 
         public static bool Delete(Guid messageId, string sCurUserID)
@@ -119,9 +125,11 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
             if (string.IsNullOrWhiteSpace(sCurUserID))
                 throw new ArgumentNullException(nameof(sCurUserID));
 
-            // Removes this user's recipient rows for the message; cached recipient models are not
-            // cleared.
-            return dal.DeleteByMessageID(messageId, sCurUserID);
+            // Removes this user's recipient rows for the message and their cached models.
+            var rows = Search<TortaVia.NetTrmp.Notification.Model.Warning.Recipients>(Message_ID: messageId, UserID: sCurUserID);
+            var result = dal.DeleteByMessageID(messageId, sCurUserID);
+            rows.ForEach(row => DeleteCache(row.RecipientsId));
+            return result;
         }
     }
 }

@@ -63,6 +63,8 @@ namespace TortaVia.NetTrmp.Notification.Tests
             Assert.NotEqual(Guid.Empty, row.RecipientsId);
             Assert.True(Recipients.Add(new Model.Warning.Recipients { MessageId = message, UserId = "li", AddTime = DateTime.Now }));
             Assert.Null(Recipients.GetModel(row.RecipientsId, "li"));
+            Assert.Null(Recipients.GetModelByCache(row.RecipientsId, "li"));
+            Assert.Equal("zhang", Recipients.GetModelByCache(row.RecipientsId, "zhang").UserId);
 
             row.DelSign = 1;
             Assert.True(Recipients.Update(row));
@@ -101,6 +103,8 @@ namespace TortaVia.NetTrmp.Notification.Tests
             Assert.True(MyselfDeleteInfo.Add(message, "zhang"));
             var row = Assert.Single(MyselfDeleteInfo.Search<Model.Warning.MyselfDeleteInfo>(Message_ID: message));
             Assert.Null(MyselfDeleteInfo.GetModel(row.DeleteId, "li"));
+            Assert.Null(MyselfDeleteInfo.GetModelByCache(row.DeleteId, "li"));
+            Assert.Equal("zhang", MyselfDeleteInfo.GetModelByCache(row.DeleteId, "zhang").UserId);
 
             row.UserId = "li";
             Assert.True(MyselfDeleteInfo.Update(row));
@@ -119,6 +123,8 @@ namespace TortaVia.NetTrmp.Notification.Tests
             var row = new Model.Warning.PersonalAttention { PersonalAttentionId = Guid.NewGuid(), TypeId = type, UserId = "zhang", IsAttention = 1, AddTime = DateTime.Now };
             Assert.True(PersonalAttention.Add(row));
             Assert.Null(PersonalAttention.GetModel(row.PersonalAttentionId, Guid.NewGuid()));
+            Assert.Null(PersonalAttention.GetModelByCache(row.PersonalAttentionId, type, "li"));
+            Assert.Equal("zhang", PersonalAttention.GetModelByCache(row.PersonalAttentionId, type, "zhang").UserId);
 
             row.IsAttention = 0;
             Assert.True(PersonalAttention.Update(row));

@@ -97,6 +97,11 @@ namespace TortaVia.NetTrmp.Notification.Tests
             Assert.True(queue.Publish(TrainPlanModel.Apprentice.ApplicationInfo.MessageTypeId, "Plan.Agree", new TrainPlanModel.Apprentice.ApplicationInfo { ApplicationID = contract, Creator = applicant, TimeEnd = DateTime.Today }));
             Assert.Equal(new[] { "参加师带徒培训", "师带徒评价" }, Titles("wang"));
             Assert.Equal(new[] { "参加师带徒培训", "师带徒评价" }, Titles("zhao"));
+
+            var noMaster = Guid.NewGuid();
+            TrainPlanBLL.Apprentice.Apprentice.Data.Add(token, new TrainPlanModel.Apprentice.Apprentice { ApplicationID = noMaster, Name = "sun" });
+            Assert.True(queue.Publish(TrainPlanModel.Apprentice.ApplicationInfo.MessageTypeId, "Plan.Agree", new TrainPlanModel.Apprentice.ApplicationInfo { ApplicationID = noMaster, Creator = applicant, TimeEnd = DateTime.Today }));
+            Assert.Equal(new[] { "师带徒评价" }, Titles("sun"));
         }
 
         private (Guid Flow, Guid Level) SummaryStaff(string username)

@@ -4,6 +4,7 @@ using TortaVia.MessageQueue;
 using TortaVia.NetTrmp.TrainPlan.Model.Apprentice;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using TortaVia.NetTrmp.Common.BLL;
 using Newtonsoft.Json;
 using TortaVia.NetTrmp.Notification.BLL.Warning;
@@ -51,9 +52,9 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning.Listener
             List<Apprentice> apprenticeList = TrainPlan.BLL.Apprentice.Apprentice.Search<Apprentice>(customerToken, status: 0, applicationid: projId);
             List<Master> masterList = TrainPlan.BLL.Apprentice.Master.Search<Master>(customerToken, status: 0, applicationid: projId);
             List<PlanInfo> planInfoList = TrainPlan.BLL.Apprentice.PlanInfo.Search<PlanInfo>(customerToken, status: 0, applicationID: projId);
-            // Throws when the contract has no master or no apprentice with status 0; only the
-            // first of each is notified.
-            string[] people = new string[] { masterList[0].Name, apprenticeList[0].Name };
+            // Only the first master and the first apprentice with status 0 are notified; one that
+            // the contract lacks is left out.
+            string[] people = masterList.Take(1).Select(m => m.Name).Concat(apprenticeList.Take(1).Select(a => a.Name)).ToArray();
             // Old notices for the contract are cleared before the reminders are written again.
             Warning.Utility.ClearWarnInfo(projId);
             if (planInfoList.Count > 0)
