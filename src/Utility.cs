@@ -49,13 +49,13 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
         {
             // Unlike SaveWarnInfo, this never registers a missing type, so an unknown code just
             // returns false.
-            Guid ReMailType = GetWarnTypeIDByTypeCode(warn_type_code);
-            if (ReMailType.Equals(Guid.Empty))
+            Guid typeId = GetWarnTypeIDByTypeCode(warn_type_code);
+            if (typeId.Equals(Guid.Empty))
             {
                 return false;
             }
             //防重复
-            List<Model.Warning.MessageInfo> list = MessageInfo.Search<Model.Warning.MessageInfo>(null, proj_id, ReMailType);
+            List<Model.Warning.MessageInfo> list = MessageInfo.Search<Model.Warning.MessageInfo>(null, proj_id, typeId);
             // Only an existing notice is refreshed; when none exists nothing is created and false
             // is returned.
             if (list.Count > 0)
@@ -132,8 +132,8 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
                 // The enum's numeric value is the type code, so the two must stay in step with the
                 // stored MessageType rows.
                 int iCode = Convert.ToInt32(warn_type_code);
-                Guid ReMailType = GetWarnTypeIDByTypeCode(iCode);
-                if (ReMailType.Equals(Guid.Empty))
+                Guid typeId = GetWarnTypeIDByTypeCode(iCode);
+                if (typeId.Equals(Guid.Empty))
                 {
                     string description;
                     description = warn_type_code.GetDescription();
@@ -142,11 +142,11 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
                     if (string.IsNullOrWhiteSpace(description)) description = sMessageTitle;
                     // An unknown type code is registered on the fly, and later calls with the same
                     // code then find and reuse this type.
-                    ReMailType = Guid.NewGuid();
+                    typeId = Guid.NewGuid();
                     //添加通知类型
                     if (!MessageType.Add(new Model.Warning.MessageType()
                     {
-                        TypeId = ReMailType,
+                        TypeId = typeId,
                         TypeCode = iCode,
                         TypeName = description,
                         ShowName = description,
@@ -162,7 +162,7 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
                     }
                 }
                 //防重复
-                List<Model.Warning.MessageInfo> list = MessageInfo.Search<Model.Warning.MessageInfo>(null, proj_id, ReMailType);
+                List<Model.Warning.MessageInfo> list = MessageInfo.Search<Model.Warning.MessageInfo>(null, proj_id, typeId);
 
                 Model.Warning.MessageInfo model;
                 // Business ID plus type ID act as a unique key: a match is overwritten, never
@@ -232,7 +232,7 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
                     //添加信息
                     model.MessageId = Guid.NewGuid();
                     model.ProjId = proj_id;
-                    model.TypeId = ReMailType;
+                    model.TypeId = typeId;
                     model.MessageTitle = sMessageTitle;
                     model.MessageContent = sMessageContent;
                     model.Url = sPageUrl;

@@ -37,12 +37,12 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning.Listener
                 RouteKey = $"*.{Constants.StepResult.Agree.ToString()}"
             });
         }
-        private bool Handler(string arg1, JobApplication skillLevel_model)
+        private bool Handler(string arg1, JobApplication jobApplication)
         {
             // A null message is acknowledged rather than retried.
-            if (skillLevel_model == null) return true;
+            if (jobApplication == null) return true;
             // The company token is looked up but not used; the handler always acknowledges.
-            var customerToken = Common.BLL.Customer.GetRelatedCustomer(skillLevel_model.Company)?.CustomerToken;
+            var customerToken = Common.BLL.Customer.GetRelatedCustomer(jobApplication.Company)?.CustomerToken;
 
             return true;
         }

@@ -38,13 +38,13 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning.Listener
                 RouteKey = $"*.{Constants.StepResult.Agree.ToString()}"
             });
         }
-        private bool Handler(string arg1, RequireSpecialApplication skillLevel_model)
+        private bool Handler(string arg1, RequireSpecialApplication requireSpecialApplication)
         {
             // A null message is acknowledged so it is not delivered again.
-            if (skillLevel_model == null) return true;
+            if (requireSpecialApplication == null) return true;
             // The null-conditional gives a null token when the company has no related customer; it
             // is unused either way and true is returned.
-            var customerToken = Common.BLL.Customer.GetRelatedCustomer(skillLevel_model.Company)?.CustomerToken;
+            var customerToken = Common.BLL.Customer.GetRelatedCustomer(requireSpecialApplication.Company)?.CustomerToken;
 
             return true;
         }

@@ -44,11 +44,11 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning.Listener
 
         private bool Handler(
             string arg1,
-            ApplicationInfo ApplicationInfo)
+            ApplicationInfo applicationInfo)
         {
-            if (ApplicationInfo == null) return true;
-            var customerToken = Customer.GetUserCustomerTokenByUsername(ApplicationInfo.Creator);
-            var projId = ApplicationInfo.ApplicationID;
+            if (applicationInfo == null) return true;
+            var customerToken = Customer.GetUserCustomerTokenByUsername(applicationInfo.Creator);
+            var projId = applicationInfo.ApplicationID;
             List<Apprentice> apprenticeList = TrainPlan.BLL.Apprentice.Apprentice.Search<Apprentice>(customerToken, status: 0, applicationid: projId);
             List<Master> masterList = TrainPlan.BLL.Apprentice.Master.Search<Master>(customerToken, status: 0, applicationid: projId);
             List<PlanInfo> planInfoList = TrainPlan.BLL.Apprentice.PlanInfo.Search<PlanInfo>(customerToken, status: 0, applicationID: projId);
@@ -82,15 +82,15 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning.Listener
                 projId,
                 WarningTypeEnum.师带徒_参加师带徒评价,
                 "师带徒评价",
-                $"师带徒合同【{ApplicationInfo.Purpose }】将于{ApplicationInfo.TimeEnd:yyyy-MM-dd}结束，请及时填写评价！",
+                $"师带徒合同【{applicationInfo.Purpose }】将于{applicationInfo.TimeEnd:yyyy-MM-dd}结束，请及时填写评价！",
                 JsonConvert.SerializeObject(new { ProjId = projId }),
                 (int)WarnHandleStatusEnum.HandleStart,
                 (int)WarnRecipientTypeEnum.PersonalMessage,
                 people,
                 DateTime.Now,
-                ApplicationInfo.TimeEnd.AddDays(14),
-                ApplicationInfo.TimeEnd.AddDays(14),
-                ApplicationInfo.Creator);
+                applicationInfo.TimeEnd.AddDays(14),
+                applicationInfo.TimeEnd.AddDays(14),
+                applicationInfo.Creator);
             return true;
         }
     }

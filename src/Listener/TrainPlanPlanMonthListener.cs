@@ -198,13 +198,13 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning.Listener
             //发送通知
             //参加开班仪式 -> 培训开始前
             //撰写培训总结 -> 培训结束后
-            var msgs = TrainPlan.BLL.TrainOut.TrainOutEmpInfo.Search<TrainPlan.Model.TrainOut.TrainOutEmpInfo>(customerToken, null, trainout_model.TrainOutId, null, null,null,null,null,null,null,null,0,null,null,null,null);
+            var participants = TrainPlan.BLL.TrainOut.TrainOutEmpInfo.Search<TrainPlan.Model.TrainOut.TrainOutEmpInfo>(customerToken, null, trainout_model.TrainOutId, null, null,null,null,null,null,null,null,0,null,null,null,null);
             // The two warnings are saved only when the training has at least one participant.
-            if(msgs.Count > 0)
+            if(participants.Count > 0)
             {
                 // Participants are warned by Username; if a name appears twice in the results, it
                 // is passed twice.
-                var pNames = msgs.Select(e => e.Username).ToArray();
+                var pNames = participants.Select(e => e.Username).ToArray();
 
                 Utility.SaveWarnInfo(proj_id: trainout_model.TrainOutId,
                     warn_type_code: WarningTypeEnum.外出培训开始,
