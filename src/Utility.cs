@@ -63,7 +63,7 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
                 Model.Warning.MessageInfo model = list[0];
                 // Resetting HandleStatus to 0 makes a notice that was already handled show as open
                 // again.
-                model.HandleStatus = 0;
+                model.HandleStatus = (int)WarnHandleStatusEnum.HandleStart;
                 MessageInfo.Update(model);
 
                 //清接收人
@@ -79,7 +79,7 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
                 // Old recipients, companies and per-user dismissals are all removed first, so the
                 // new list replaces them instead of adding to them. Any recipient type other than
                 // 0 or 1 leaves the notice with no recipients, yet true is still returned.
-                if (recieve_type == 0)
+                if (recieve_type == (int)WarnRecipientTypeEnum.PersonalMessage)
                 {
                     foreach (string id in sUseridListOrCompanyidList)
                     {
@@ -202,7 +202,7 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
                     // Recipients of both kinds and per-user dismissals are cleared before the new
                     // list is added, so users who dismissed the old notice see it again. Any
                     // recipient type other than 0 or 1 adds no recipients.
-                    if (recieve_type == 0)
+                    if (recieve_type == (int)WarnRecipientTypeEnum.PersonalMessage)
                     {
                         foreach (string id in sUseridListOrCompanyidList)
                         {
@@ -255,7 +255,7 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
                     // already written stay.
                     MessageInfo.Add(model);
 
-                    if (recieve_type == 0)
+                    if (recieve_type == (int)WarnRecipientTypeEnum.PersonalMessage)
                     {
                         // Duplicate IDs in the list are not removed, so each one becomes its own
                         // recipient row.
@@ -308,7 +308,7 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
                 Model.Warning.MessageInfo model = list[0];
                 // Both recipient types remove only person recipients; company recipient rows stay,
                 // and only the handled status hides the notice.
-                if (model.RecipientType == (int)(WarnRecipientTypeEnum.PersonalMessage))
+                if (model.RecipientType == (int)WarnRecipientTypeEnum.PersonalMessage)
                 {
                     //清接收人
                     Recipients.DeleteByMessageID(model.MessageId);
@@ -352,7 +352,7 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
                     TortaVia.NetTrmp.Notification.BLL.Warning.Recipients.Delete(model.MessageId, sCurUserID);
                     
                 }
-                else if (model.RecipientType == 0)  //针对个人
+                else if (model.RecipientType == (int)WarnRecipientTypeEnum.PersonalMessage)  //针对个人
                 {
                     //清接收人
                     TortaVia.NetTrmp.Notification.BLL.Warning.Recipients.Delete(model.MessageId, sCurUserID);
