@@ -135,8 +135,7 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
                 Guid typeId = GetWarnTypeIDByTypeCode(iCode);
                 if (typeId.Equals(Guid.Empty))
                 {
-                    string description;
-                    description = warn_type_code.GetDescription();
+                    string description = warn_type_code.GetDescription();
                     // A missing enum description falls back to the notice title, so the first
                     // title saved for that code becomes the type's name.
                     if (string.IsNullOrWhiteSpace(description)) description = sMessageTitle;
@@ -349,18 +348,18 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning
                 if (sClear)        
                 {
                     //清接收人
-                    TortaVia.NetTrmp.Notification.BLL.Warning.Recipients.Delete(model.MessageId, sCurUserID);
+                    Recipients.Delete(model.MessageId, sCurUserID);
                     
                 }
                 else if (model.RecipientType == (int)WarnRecipientTypeEnum.PersonalMessage)  //针对个人
                 {
                     //清接收人
-                    TortaVia.NetTrmp.Notification.BLL.Warning.Recipients.Delete(model.MessageId, sCurUserID);
+                    Recipients.Delete(model.MessageId, sCurUserID);
                 }
                 else if (model.RecipientType == 1)//针对单位
                 {
                     //清接收单位
-                    TortaVia.NetTrmp.Notification.BLL.Warning.MyselfDeleteInfo.Add(model.MessageId, sCurUserID);
+                    MyselfDeleteInfo.Add(model.MessageId, sCurUserID);
                 }
                 // True means the message exists, even when its recipient type matched no branch
                 // and nothing changed.

@@ -67,11 +67,10 @@ namespace TortaVia.NetTrmp.Notification.BLL.Warning.Listener
 
             // MoudleCode must parse as an int; a non-numeric code throws here before any warning
             // is saved.
-            var title = $"{Company.GetCompanyNameByID(modelPMInfo.CompanyID)} 【{modelPMInfo.YearInfo}年{modelPMInfo.MonthInfo}月度计划[{TrainPlan.BLL.Utility.FormatMoudleType_ToCompanyTypeName((TrainPlan.Model.Enums.MoudleId)int.Parse(modelPMInfo.MoudleCode))}{modelPMInfo.LevelPlan}级]】需要您汇总！";
             Utility.SaveWarnInfo(proj_id: modelPMInfo.PlanMonthID,
                 warn_type_code: WarningTypeEnum.月度计划汇总,
                 sMessageTitle: "月度计划汇总",
-                sMessageContent: title,
+                sMessageContent: $"{Company.GetCompanyNameByID(modelPMInfo.CompanyID)} 【{modelPMInfo.YearInfo}年{modelPMInfo.MonthInfo}月度计划[{TrainPlan.BLL.Utility.FormatMoudleType_ToCompanyTypeName((TrainPlan.Model.Enums.MoudleId)int.Parse(modelPMInfo.MoudleCode))}{modelPMInfo.LevelPlan}级]】需要您汇总！",
                 sPageUrl: JsonConvert.SerializeObject(new { KeyValue = modelPMInfo.PlanMonthID }),
                 handle_status: (int)WarnHandleStatusEnum.HandleStart,
                 recieve_type: (int)WarnRecipientTypeEnum.PersonalMessage,
