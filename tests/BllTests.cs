@@ -8,7 +8,7 @@ using Xunit;
 namespace TortaVia.NetTrmp.Notification.Tests
 {
     /// <summary>
-    /// Jobs 1 to 8: the BLL classes through the SQLite DAL.
+    /// The BLL classes through the SQLite DAL.
     /// </summary>
     public class BllTests : FreshDatabase
     {

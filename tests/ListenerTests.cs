@@ -13,7 +13,7 @@ using TrainPlanModel = TortaVia.NetTrmp.TrainPlan.Model;
 namespace TortaVia.NetTrmp.Notification.Tests
 {
     /// <summary>
-    /// Jobs 14 to 22: the listeners, started as the example host starts them, turning messages on
+    /// The listeners, started as the example host starts them, turning messages on
     /// the stand-in queue into notices.
     /// </summary>
     public class ListenerTests : FreshDatabase

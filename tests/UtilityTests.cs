@@ -7,7 +7,7 @@ using Xunit;
 namespace TortaVia.NetTrmp.Notification.Tests
 {
     /// <summary>
-    /// Jobs 9 to 13: Utility's saving and clearing of notices.
+    /// Utility's saving and clearing of notices.
     /// </summary>
     public class UtilityTests : FreshDatabase
     {
